@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Recurso : MonoBehaviour
+{
+    public GameController.Recurso tipoRecurso;
+
+}
