@@ -758,6 +758,7 @@ public class GameController : MonoBehaviour
         Pedra,
         Cimento,
         Gas,
+        Nenhum,
     };
 
     public enum tipoNPC

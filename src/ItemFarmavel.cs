@@ -29,7 +29,7 @@ public class ItemFarmavel : MonoBehaviour
         if (condicaoFarme >= 1)
         {
             condicaoFarme = 1;
-            if (item.GetComponent<Recurso>().tipoRecurso == GameController.Recurso.Arvore)
+            if (item.GetComponent<Recurso>().tipoRecurso == GameController.Recurso.MadeiraBruta)
             {
                 transform.GetComponent<CapsuleCollider>().isTrigger = true;
                 if (transform.localEulerAngles.y <= 85)

@@ -62,7 +62,7 @@ public class NPCController : MonoBehaviour
     }
     void Update()
     {
-        if (tipoNPC == GameController.tipoNPC.PaceAndInteract)
+        if (tipoNPC == GameController.tipoNPC.Cliente)
         {
             RotasNPC();
             AguardarConserto();

@@ -307,7 +307,7 @@ public class Player : MonoBehaviour
                 {
                     nearestNPC = npcController.gameObject;
 
-                    if (npcController.tipoNPC == GameController.tipoNPC.Customer)
+                    if (npcController.tipoNPC == GameController.tipoNPC.Cliente)
                     {
                         if (npcController.item != null && !npcController.missaoCumprida)
                         {

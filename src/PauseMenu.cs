@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PauseMenu : MonoBehaviour
+{
+    public void MenuOff()
+    {
+        // desliga o menu de pausa
+        gameObject.SetActive(false);
+    }
+}

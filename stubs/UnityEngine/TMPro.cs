@@ -1,0 +1,36 @@
+// Stand-in for the Unity engine's TextMeshPro package: text components and the input field,
+// holding text and style without drawing. Unity cannot run here, so this plain library takes its
+// place.
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    [Flags]
+    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32, Strikethrough = 64 }
+
+    public class TMP_Text : MaskableGraphic
+    {
+        [SerializeField] string m_text = "";
+        [SerializeField] float m_fontSize = 36;
+        [SerializeField] FontStyles m_fontStyle;
+        public virtual string text { get => m_text; set => m_text = value; }
+        public float fontSize { get => m_fontSize; set => m_fontSize = value; }
+        public FontStyles fontStyle { get => m_fontStyle; set => m_fontStyle = value; }
+    }
+
+    public class TextMeshProUGUI : TMP_Text { }
+
+    public class TextMeshPro : TMP_Text { }
+
+    public class TMP_InputField : Selectable
+    {
+        [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        [SerializeField] string m_Text = "";
+        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
+        public string text { get => m_Text; set => m_Text = value ?? ""; }
+        public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
+    }
+}
