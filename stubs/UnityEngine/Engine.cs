@@ -36,8 +36,9 @@ namespace UnityEngine
             SceneManager.Reset();
         }
 
-        // Runs one frame of the player loop.
-        public static void Frame()
+        // Runs one frame of the player loop; the host's UI events (the EventSystem's part) run
+        // before the scripts' Update.
+        public static void Frame(Action uiEvents = null)
         {
             inFrame = true;
             Time.time = Time.frameCount * Time.deltaTime;
@@ -46,6 +47,7 @@ namespace UnityEngine
             ForEachBehaviour(b => Call(b, "FixedUpdate"));
             Physics.Step(Time.fixedDeltaTime);
             RunStarts();
+            uiEvents?.Invoke();
             ForEachBehaviour(b => Call(b, "Update"));
             RunCoroutines();
             foreach (var a in Live<Animator>()) a.Step(Time.deltaTime);
@@ -239,13 +241,22 @@ namespace UnityEngine
     // The host sets the keys, mouse and axes for each frame.
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), before = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-        static readonly HashSet<int> mouseHeld = new HashSet<int>(), mouseBefore = new HashSet<int>(), mouseDown = new HashSet<int>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+        static readonly HashSet<int> mouseHeld = new HashSet<int>(), mousePressed = new HashSet<int>(), mouseDown = new HashSet<int>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
-        public static void SetKey(KeyCode key, bool pressed) { if (pressed) held.Add(key); else held.Remove(key); }
-        public static void SetMouseButton(int button, bool pressed) { if (pressed) mouseHeld.Add(button); else mouseHeld.Remove(button); }
+        // A key pressed between two frames is down in the next one.
+        public static void SetKey(KeyCode key, bool isPressed)
+        {
+            if (isPressed && held.Add(key)) pressed.Add(key);
+            else if (!isPressed) held.Remove(key);
+        }
+        public static void SetMouseButton(int button, bool isPressed)
+        {
+            if (isPressed && mouseHeld.Add(button)) mousePressed.Add(button);
+            else if (!isPressed) mouseHeld.Remove(button);
+        }
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
@@ -265,23 +276,19 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            down.Clear();
-            foreach (var k in held) if (!before.Contains(k)) down.Add(k);
-            mouseDown.Clear();
-            foreach (var b in mouseHeld) if (!mouseBefore.Contains(b)) mouseDown.Add(b);
+            down.Clear(); down.UnionWith(pressed); pressed.Clear();
+            mouseDown.Clear(); mouseDown.UnionWith(mousePressed); mousePressed.Clear();
         }
 
         internal static void EndFrame()
         {
-            before.Clear(); before.UnionWith(held);
-            mouseBefore.Clear(); mouseBefore.UnionWith(mouseHeld);
             down.Clear(); mouseDown.Clear();
         }
 
         internal static void Reset()
         {
-            held.Clear(); before.Clear(); down.Clear();
-            mouseHeld.Clear(); mouseBefore.Clear(); mouseDown.Clear();
+            held.Clear(); pressed.Clear(); down.Clear();
+            mouseHeld.Clear(); mousePressed.Clear(); mouseDown.Clear();
             axes.Clear();
             mousePosition = Vector3.zero;
         }
@@ -302,6 +309,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
+        public GameObject[] GetRootGameObjects() => Engine.objects.Where(o => o.transform.parent == null).ToArray();
     }
 
     public static class SceneManager
@@ -314,6 +322,7 @@ namespace UnityEngine.SceneManagement
         public static void RegisterScene(string sceneName, Action build) => builders[sceneName] = build;
 
         public static Scene GetSceneAt(int index) => current;
+        public static Scene GetActiveScene() => current;
 
         // Inside a frame the load happens when the frame ends, as the engine loads on the next frame.
         public static void LoadScene(string sceneName)

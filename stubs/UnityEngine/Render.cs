@@ -146,12 +146,8 @@ namespace UnityEngine
             if (value && !before) Play(name);
         }
 
-        // A trigger set while its clip plays waits for the clip to end, as a state's transition does.
-        public void SetTrigger(string name)
-        {
-            if (playing != null && playing.parameter == name) triggers.Add(name);
-            else Play(name);
-        }
+        // A trigger stays set until the Animator takes it: when no clip of it plays, or when its clip ends.
+        public void SetTrigger(string name) => triggers.Add(name);
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             new AnimatorStateInfo { normalizedTime = playing == null ? 1f : playTime / playing.clip.length };
@@ -168,6 +164,8 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
+            foreach (var t in triggers.ToList())
+                if (playing?.parameter != t && m_Clips.Any(c => c.parameter == t)) { triggers.Remove(t); Play(t); break; }
             if (playing == null) return;
             var clip = playing;
             float from = playTime, to = playTime + dt;
@@ -180,7 +178,7 @@ namespace UnityEngine
             if (playing != clip) return;
             playTime = to;
             if (!ends) return;
-            if (triggers.Remove(clip.parameter ?? "")) playTime = 0;
+            if (clip.parameter != null && triggers.Remove(clip.parameter)) playTime = 0;
             else playing = null;
         }
     }
