@@ -29,8 +29,8 @@ public static partial class Oficina
         serradeira.slotPrefabEstrutura.GetChild(0).GetComponent<Serradeira>().estrutura = serradeira;
         ConstruirForja(NovaEstrutura("Forja", TipoEstrutura.Forja, oficina, new Vector3(20, 0, -8), ModeloSimples("ForjaModelo"), false, true));
 
-        SlotEstrutura("LivreA", oficina, new Vector3(4, 0, -14));
-        SlotEstrutura("LivreB", oficina, new Vector3(8, 0, -14));
+        SlotEstrutura("LivreA", oficina, new Vector3(6, 0, -14));
+        SlotEstrutura("LivreB", oficina, new Vector3(10, 0, -14));
     }
 
     // Estrutura: o Item (sprite no painel), o BoxCollider, o modelo no slotPrefabEstrutura, o

@@ -175,7 +175,10 @@ public class Estrutura : MonoBehaviour
                 return;
 
             if(GetComponent<DescarregarCarga>().item.isBroken)
+            {
               GameController.gameController.EnviarMensagemRegra("O objeto nao pode estar quebrado para polir");
+              return;
+            }
 
             if (GetComponent<DescarregarCarga>().item.isPolished == false)
             {

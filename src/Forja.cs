@@ -329,6 +329,8 @@ public class Forja : MonoBehaviour
         if (timerSlider <= 0.3f && slider.value > 0.9f) {
             if (GetComponent<Estrutura>().listaItens.Count == 0 && itemCombustivel == null) {
                 GameController.gameController.EnviarMensagemEvento("Forja sem combustivel", Color.gray);
+                timerSlider = 0;
+                clicou = false;
                 return;
             }
             acendeuForja = true;
