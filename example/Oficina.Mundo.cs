@@ -86,12 +86,14 @@ public static partial class Oficina
         carro.AddComponent<Rigidbody>().mass = 100;
         var veiculo = carro.AddComponent<Veiculo>();
         veiculo.raioDeteccao = 1;
-        veiculo.assentoPlayer = Novo("Assento", carro.transform, new Vector3(0, 0.5f, 0)).transform;
+        // o assento rente ao chao: aqui nao ha gravidade, e o player sai do carro na altura do assento
+        veiculo.assentoPlayer = Novo("Assento", carro.transform, Vector3.zero).transform;
         veiculo.cameraLookAt = veiculo.assentoPlayer;
+        // cada porta abre com o trigger abrirPorta
         veiculo.GOPortaAnimadaEsq = Novo("PortaEsq", carro.transform, new Vector3(-1, 0.75f, 0));
-        veiculo.GOPortaAnimadaEsq.AddComponent<Animator>();
+        veiculo.GOPortaAnimadaEsq.AddComponent<Animator>().AddClip("abrirPorta", Clipe(1f));
         veiculo.GOPortaAnimadaDir = Novo("PortaDir", carro.transform, new Vector3(1, 0.75f, 0));
-        veiculo.GOPortaAnimadaDir.AddComponent<Animator>();
+        veiculo.GOPortaAnimadaDir.AddComponent<Animator>().AddClip("abrirPorta", Clipe(1f));
         var sons = Novo("Sons", carro.transform, Vector3.zero);
         veiculo.somLigandocarro = sons.AddComponent<AudioSource>();
         veiculo.somMotorParado = sons.AddComponent<AudioSource>();

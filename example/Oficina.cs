@@ -154,7 +154,7 @@ public static partial class Oficina
     //--------------------------------------------------------------------------------- UI
     static void ConstruirUI()
     {
-        canvas = NovoUI("Canvas", null, 0, 0).transform;
+        canvas = NovoUI("Canvas", null, 960, 540).transform;
         ((RectTransform)canvas).sizeDelta = new Vector2(1920, 1080);
         gc.CanvasUI = canvas;
 
@@ -247,7 +247,7 @@ public static partial class Oficina
         tarefas.SetActive(false);
 
         // menu do botao direito: Posicionar e Descartar
-        var menu = NovoUI("MenuBotaoDireito", canvas, 0, 0);
+        var menu = NovoUI("MenuBotaoDireito", canvas, 1500, 400);
         var menuBotao = menu.AddComponent<MenuBotaoDireito>();
         menuBotao.btnPosicionar = Botao("Posicionar", menu.transform, menuBotao, nameof(MenuBotaoDireito.BtnPosicionar), "Posicionar");
         Botao("Descartar", menu.transform, menuBotao, nameof(MenuBotaoDireito.BtnDescartar), "Descartar");

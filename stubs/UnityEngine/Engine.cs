@@ -41,6 +41,7 @@ namespace UnityEngine
         public static void Frame(Action uiEvents = null)
         {
             inFrame = true;
+            SceneManager.LoadPending();
             Time.time = Time.frameCount * Time.deltaTime;
             Input.BeginFrame();
             RunStarts();
@@ -56,7 +57,6 @@ namespace UnityEngine
             Input.EndFrame();
             Time.frameCount++;
             inFrame = false;
-            SceneManager.LoadPending();
         }
 
         internal static bool InFrame => inFrame;
@@ -324,7 +324,7 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneAt(int index) => current;
         public static Scene GetActiveScene() => current;
 
-        // Inside a frame the load happens when the frame ends, as the engine loads on the next frame.
+        // Inside a frame the scene loads at the start of the next one, as in the engine.
         public static void LoadScene(string sceneName)
         {
             if (!builders.ContainsKey(sceneName)) throw new ArgumentException($"Scene '{sceneName}' couldn't be loaded.");

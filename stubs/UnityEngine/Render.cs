@@ -127,6 +127,7 @@ namespace UnityEngine
         {
             [SerializeField] internal string parameter;
             [SerializeField] internal AnimationClip clip;
+            public override string ToString() => $"{parameter ?? "(enabled)"}: {clip.length}s";
         }
 
         [SerializeField] List<Binding> m_Clips = new List<Binding>();

@@ -58,6 +58,7 @@ namespace UnityEngine
         public void SetParent(Transform parent) => SetParent(parent, true);
         public void SetParent(Transform parent, bool worldPositionStays)
         {
+            if (parent == m_Parent) return;
             Vector3 p = position;
             Quaternion r = rotation;
             Vector3 s = lossyScale;
