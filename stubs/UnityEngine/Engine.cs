@@ -261,7 +261,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetMouseButton(int button) => mouseHeld.Contains(button);
         public static bool GetMouseButtonDown(int button) => mouseDown.Contains(button);
 
         // Horizontal and Vertical also follow the keys bound to them, as in the engine's input settings.

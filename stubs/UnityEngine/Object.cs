@@ -138,7 +138,6 @@ namespace UnityEngine
         string m_Tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;

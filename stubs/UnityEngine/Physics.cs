@@ -88,8 +88,6 @@ namespace UnityEngine
         [SerializeField] Vector3 m_Velocity;
         public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
         public Vector3 velocity { get => m_Velocity; set => m_Velocity = value; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         public void MovePosition(Vector3 position) => transform.position = position;
     }
 
@@ -100,7 +98,6 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics

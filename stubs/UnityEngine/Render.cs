@@ -65,7 +65,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var f) ? f : 0f;
         public void SetTexture(string name, Texture value) => textures[name] = value;
-        public Texture GetTexture(string name) => textures.TryGetValue(name, out var t) ? t : null;
         public IEnumerable<KeyValuePair<string, Color>> colorProperties => colors;
         public IEnumerable<KeyValuePair<string, float>> floatProperties => floats;
 
@@ -137,7 +136,6 @@ namespace UnityEngine
         float playTime;
 
         public void AddClip(string parameter, AnimationClip clip) => m_Clips.Add(new Binding { parameter = parameter, clip = clip });
-        public IEnumerable<(string parameter, AnimationClip clip)> clips => m_Clips.Select(b => (b.parameter, b.clip));
 
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void SetBool(string name, bool value)

@@ -81,7 +81,6 @@ namespace UnityEngine
             m_Parent = null;
         }
 
-        public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
     }
 
