@@ -48,7 +48,8 @@ namespace UnityEngine
             ForEachBehaviour(b => Call(b, "FixedUpdate"));
             Physics.Step(Time.fixedDeltaTime);
             RunStarts();
-            uiEvents?.Invoke();
+            try { uiEvents?.Invoke(); }
+            catch (Exception e) { Debug.LogException(e); }
             ForEachBehaviour(b => Call(b, "Update"));
             RunCoroutines();
             foreach (var a in Live<Animator>()) a.Step(Time.deltaTime);
