@@ -32,6 +32,7 @@ public class Anfitriao
     public string Executar(string linha)
     {
         string[] p = linha.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var dados = new PointerEventData(EventSystem.current);
         switch (p[0])
         {
             case "frames": Quadros(int.Parse(p[1])); break;
@@ -54,20 +55,19 @@ public class Anfitriao
                 break;
             case "button":
                 var botao = Exigir<Button>(p[1]);
-                Evento(() => botao.OnPointerClick(new PointerEventData(EventSystem.current)));
+                Evento(() => botao.OnPointerClick(dados));
                 break;
             case "hover":
                 var alvo = Achar(p[1]);
                 Evento(() =>
                 {
-                    if (sobOPonteiro) Enviar<IPointerExitHandler>(sobOPonteiro, h => h.OnPointerExit(new PointerEventData(EventSystem.current)));
+                    if (sobOPonteiro) Enviar<IPointerExitHandler>(sobOPonteiro, h => h.OnPointerExit(dados));
                     sobOPonteiro = alvo;
-                    Enviar<IPointerEnterHandler>(alvo, h => h.OnPointerEnter(new PointerEventData(EventSystem.current)));
+                    Enviar<IPointerEnterHandler>(alvo, h => h.OnPointerEnter(dados));
                 });
                 break;
             case "pointer":
                 var objeto = Achar(p[2]);
-                var dados = new PointerEventData(EventSystem.current);
                 if (p[1] == "down") Evento(() => Enviar<IPointerDownHandler>(objeto, h => h.OnPointerDown(dados)));
                 else if (p[1] == "up") Evento(() => Enviar<IPointerUpHandler>(objeto, h => h.OnPointerUp(dados)));
                 else if (p[1] == "click") Evento(() => Enviar<IPointerClickHandler>(objeto, h => h.OnPointerClick(dados)));

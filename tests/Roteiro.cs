@@ -11,11 +11,4 @@ static class Roteiro
     }
 
     public static T Em<T>(this Anfitriao jogo, string caminho) => jogo.Achar(caminho).GetComponent<T>();
-
-    public static bool Existe(string raiz)
-    {
-        foreach (var o in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-            if (o.name == raiz) return true;
-        return false;
-    }
 }

@@ -59,7 +59,6 @@ namespace UnityEngine
                         Serialization.CopyFields(from, (Component)pair.Value, map);
                 root.name = source.name + "(Clone)";
                 Transform t = root.transform, s = source.transform;
-                t.CopyLocal(s);
                 if (hasParent) t.SetParent(parent, false);
                 else { t.position = s.position; t.rotation = s.rotation; }
             }

@@ -188,10 +188,11 @@ namespace UnityEngine
         // One fixed step: bodies move by their velocity, pushed by their wheels; then trigger messages.
         internal static void Step(float dt)
         {
+            var allWheels = Engine.Live<WheelCollider>().Where(w => w.enabled).ToList();
             foreach (var rb in Engine.Live<Rigidbody>().ToList())
             {
                 if (rb.isKinematic) continue;
-                var wheels = Engine.Live<WheelCollider>().Where(w => w.enabled && w.attachedRigidbody == rb).ToList();
+                var wheels = allWheels.Where(w => w.attachedRigidbody == rb).ToList();
                 if (wheels.Count > 0)
                 {
                     Vector3 v = rb.velocity;
