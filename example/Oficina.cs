@@ -278,8 +278,10 @@ public static partial class Oficina
             h.selectedColor = new Color(1, 0.8f, 0.2f, 1);
             h.normalColor = new Color(0.2f, 0.2f, 0.2f, 1);
         }
-        // a marreta fica no primeiro slot
-        UnityEngine.Object.Instantiate(gc.GOItemMarreta, hotbar.GetChild(0).GetComponent<HotbarUI>().transfSlotItem).name = "Marreta";
+        // as tres ferramentas, uma por slot: marreta, machado e picareta
+        var ferramentas = new[] { gc.GOItemMarreta, gc.GOItemMachado, gc.GOItemPicareta };
+        for (int i = 0; i < 3; i++)
+            UnityEngine.Object.Instantiate(ferramentas[i], hotbar.GetChild(i).GetComponent<HotbarUI>().transfSlotItem).name = ferramentas[i].name;
     }
 
     //--------------------------------------------------------------------------------- clientes

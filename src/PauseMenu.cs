@@ -1,3 +1,6 @@
+/*
+ * Switches off the pause menu that this object is, hiding it from the screen.
+ */
 using UnityEngine;
 
 public class PauseMenu : MonoBehaviour

@@ -105,6 +105,15 @@ public class EstacoesTests
         Assert.Contains("Canvas/Carteira: Grana: 208", tela); // 170 + 38
         Assert.Contains("Cliente(Clone)/Texto: Eba, obrigado!", tela);
         Assert.True(cliente.missaoCumprida);
+
+        // o texto do cliente fica de costas para a camera que anda, antes de sumir em 1 s
+        var texto = cliente.transform.GetChild(1);
+        Vector3 antes = texto.forward;
+        jogo.Rodar("walk -1 0 50", "frames 1");
+        Vector3 longeDaCamera = (texto.position - Camera.main.transform.position).normalized;
+        Assert.True(Vector3.Distance(longeDaCamera, texto.forward) < 1e-3f);
+        Assert.True(Vector3.Distance(antes, texto.forward) > 0.05f);
+
         jogo.Rodar("frames 400");
         Assert.False(cliente);
     }

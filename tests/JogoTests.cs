@@ -113,8 +113,7 @@ public class JogoTests
         Assert.Equal(1, madeira.quantidade);
         jogo.Rodar("button Canvas/Loja/Content/0/Mais", "button Canvas/Loja/Content/0/Mais");
         Assert.Equal("3", jogo.Em<TMP_InputField>("Canvas/Loja/Content/0/Quantidade").text);
-        madeira.quantidade = madeira.quantidadeLimite;
-        jogo.Rodar("button Canvas/Loja/Content/0/Mais");
+        jogo.Rodar("type Canvas/Loja/Content/0/Quantidade 99", "button Canvas/Loja/Content/0/Mais");
         Assert.Equal(99, madeira.quantidade);
         jogo.Rodar("type Canvas/Loja/Content/0/Quantidade 2");
         Assert.Equal(2, madeira.quantidade);
@@ -151,9 +150,9 @@ public class JogoTests
         Assert.Equal(slots[0].selectedColor, slots[0].imageBackground.color);
         Assert.Equal(slots[0].normalColor, slots[1].imageBackground.color);
 
-        jogo.Rodar("key Alpha2"); // slot vazio: nada muda
-        Assert.Equal(slots[0].selectedColor, slots[0].imageBackground.color);
-        Assert.Equal(slots[1].normalColor, slots[1].imageBackground.color);
+        jogo.Rodar("key Alpha2"); // o destaque passa ao machado
+        Assert.Equal(slots[1].selectedColor, slots[1].imageBackground.color);
+        Assert.Equal(slots[0].normalColor, slots[0].imageBackground.color);
     }
 
     [Fact]

@@ -118,23 +118,6 @@ public class MundoTests
     }
 
     [Fact]
-    public void TextoDoClienteFicaDeCostasParaACameraQueAnda()
-    {
-        var jogo = Anfitriao.Iniciar();
-        var cliente = jogo.Em<NPCController>("Cliente(Clone)");
-        var texto = cliente.transform.GetChild(1);
-        cliente.item.isBroken = false; // o conserto das estacoes, feito
-        string tela = jogo.Rodar("frames 1");
-        Assert.Contains("Cliente(Clone)/Texto: Eba, obrigado!", tela);
-        Vector3 antes = texto.forward;
-
-        jogo.Rodar("walk -1 0 50", "frames 1"); // antes de 1 s, quando o texto some
-        Vector3 longeDaCamera = (texto.position - Camera.main.transform.position).normalized;
-        Assert.True(Vector3.Distance(longeDaCamera, texto.forward) < 1e-3f);
-        Assert.True(Vector3.Distance(antes, texto.forward) > 0.05f);
-    }
-
-    [Fact]
     public void MenuTrocaDeCameraReiniciaCarregaAbreOSiteEMoveOAlvo()
     {
         var jogo = Anfitriao.Iniciar();
