@@ -130,7 +130,7 @@ public class EstacoesTests
         jogo.Rodar("key R", "frames 200");
         Assert.True(mesa.item.isPolished);
         Assert.True(mesa.item.tarefas.tarefaPolimento.concluido);
-        Assert.Equal(0.8f, mesa.item.GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_Smoothness"));
+        Assert.Equal(0.8f, mesa.item.GetComponent<MeshRenderer>().sharedMaterial.floatProperties.Single(p => p.Key == "_Smoothness").Value);
         Assert.Equal("53", Inventario.inventario.textRecompensaTotal.text); // reparo 38 + polimento 15
     }
 

@@ -233,10 +233,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl,
+        Escape, Alpha1, Alpha2, Alpha3, A, D, E, F, I, M, R, S, T, W,
+        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift,
     }
 
     // The host sets the keys, mouse and axes for each frame.

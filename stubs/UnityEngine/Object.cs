@@ -13,7 +13,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     public class PropertyAttribute : Attribute { }
     public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class SpaceAttribute : PropertyAttribute { }
 
     public class Object
     {
@@ -214,11 +214,10 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
+        public string tag => m_GameObject.tag;
         public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => m_GameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

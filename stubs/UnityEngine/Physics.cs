@@ -97,7 +97,6 @@ namespace UnityEngine
         public Vector3 normal;
         public float distance;
         public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics

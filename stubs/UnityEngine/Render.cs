@@ -55,15 +55,13 @@ namespace UnityEngine
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
         Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        public Shader shader;
 
-        public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
+        public Material(Shader shader) { name = shader?.name ?? ""; }
 
         public Color color { get => GetColor("_BaseColor"); set => SetColor("_BaseColor", value); }
         public void SetColor(string name, Color value) => colors[name] = value;
         public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : Color.white;
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var f) ? f : 0f;
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public IEnumerable<KeyValuePair<string, Color>> colorProperties => colors;
         public IEnumerable<KeyValuePair<string, float>> floatProperties => floats;

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 namespace TMPro
 {
     [Flags]
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32, Strikethrough = 64 }
+    public enum FontStyles { Strikethrough = 64 }
 
     public class TMP_Text : MaskableGraphic
     {
@@ -31,6 +31,6 @@ namespace TMPro
         [SerializeField] string m_Text = "";
         [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
         public string text { get => m_Text; set => m_Text = value ?? ""; }
-        public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
+        public SubmitEvent onEndEdit => m_OnEndEdit;
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
-        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value.Normalized(); }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
         public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
@@ -51,7 +50,7 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
 
-        public Transform parent { get => m_Parent; set => SetParent(value); }
+        public Transform parent => m_Parent;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
