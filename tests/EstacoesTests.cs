@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// As estacoes da oficina pela cena do exemplo: mesa, inventario da estrutura, conserto,
-// polimento, pintura, serradeira, forja e posicionar e mover estruturas.
+// As estacoes da oficina pela cena do exemplo: mesa, inventario da estrutura, conserto (com o
+// texto do cliente virado para a camera), polimento, pintura, serradeira, forja e posicionar e mover estruturas.
 public class EstacoesTests
 {
     // pega a bicicleta do cliente, compra 2 cobre refinado e poe a bicicleta na bancada

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// O mundo fora das estacoes: farmar, coletar, construir o piso, o carro, o arbusto, os textos dos
-// NPCs e os utilitarios de menu, pela cena do exemplo.
+// O mundo fora das estacoes: farmar, coletar, construir o piso, o carro, o arbusto e os
+// utilitarios de menu, pela cena do exemplo.
 public class MundoTests
 {
     static int Quantidade(string item) => Inventario.inventario.listaItens.Where(i => i.itemName == item).Sum(i => i.quantidade);
