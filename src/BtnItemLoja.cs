@@ -79,9 +79,9 @@ public class BtnItemLoja : MonoBehaviour
                 return;
             }
         }
-        // Only digits remain at this point, but a digit string beyond the int range makes Convert
-        // throw an OverflowException.
-        valor = System.Convert.ToInt32(inputField.text);
+        // Only digits remain at this point; a digit string beyond the int range counts as over the cap.
+        if (!int.TryParse(UIinputField, out valor))
+            valor = int.MaxValue;
         // Typing 1500 caps the quantity at 1000 and rewrites the field; this cap is 1000 whatever
         // quantidadeLimite is.
         if (valor > 1000)
@@ -89,7 +89,7 @@ public class BtnItemLoja : MonoBehaviour
             quantidade = 1000;
             inputField.text = quantidade.ToString();
         }
-        else if (valor < 0)
+        else if (valor < 1) // zero tambem volta para 1
         {
             quantidade = 1;
             inputField.text = quantidade.ToString();

@@ -105,7 +105,8 @@ public class Estrutura : MonoBehaviour
         }
         else
         {
-            GameController.gameController.canvasBarraProgressoEstruturaIA.gameObject.SetActive(false);
+            if (Inventario.inventario.estrutura == this) // so a estrutura em frente desliga a barra compartilhada
+                GameController.gameController.canvasBarraProgressoEstruturaIA.gameObject.SetActive(false);
 
             if (transform.GetComponent<Forja>())
             {
@@ -171,7 +172,7 @@ public class Estrutura : MonoBehaviour
     {   
         if (tipoEstrutura == GameController.Estrutura.Polidora)
         {
-            if (Inventario.inventario.estrutura == null || GetComponent<DescarregarCarga>().item == null)
+            if (Inventario.inventario.estrutura != this || GetComponent<DescarregarCarga>().item == null)
                 return;
 
             if(GetComponent<DescarregarCarga>().item.isBroken)
@@ -201,7 +202,7 @@ public class Estrutura : MonoBehaviour
     {
         if (tipoEstrutura == GameController.Estrutura.Pintura)
         {
-            if (Inventario.inventario.estrutura == null || GetComponent<DescarregarCarga>().item == null)
+            if (Inventario.inventario.estrutura != this || GetComponent<DescarregarCarga>().item == null)
                 return;
 
             if (GetComponent<DescarregarCarga>().item.isBroken)
@@ -341,7 +342,7 @@ public class Estrutura : MonoBehaviour
         {
             for (int j = 0; j < listaItens.Count; j++) // percorre a lista CSInventario
             {
-                if (RecursosObjeto[i].tipoRecurso == listaItens[j].GetComponent<Recurso>().tipoRecurso) // verifica so os tipos são iguais
+                if (listaItens[j].GetComponent<Recurso>() && RecursosObjeto[i].tipoRecurso == listaItens[j].GetComponent<Recurso>().tipoRecurso) // verifica so os tipos são iguais
                 {
                     listaItens[j].quantidade -= RecursosObjeto[i].quantidade; // reduz a quantidade do item no inventario
                     if (listaItens[j].slotInventarioUI != null)
@@ -364,7 +365,7 @@ public class Estrutura : MonoBehaviour
     {
         for (int j = 0; j < listaItens.Count; j++) // percorre a lista CSInventario
         {
-            if (item.GetComponent<Recurso>().tipoRecurso == listaItens[j].GetComponent<Recurso>().tipoRecurso) // verifica so os tipos são iguais
+            if (listaItens[j].GetComponent<Recurso>() && item.GetComponent<Recurso>().tipoRecurso == listaItens[j].GetComponent<Recurso>().tipoRecurso) // verifica so os tipos são iguais
             {
                 listaItens[j].quantidade -= qtd; // reduz a quantidade do item no inventario
                 if (listaItens[j].slotInventarioUI != null)

@@ -163,6 +163,10 @@ public class Forja : MonoBehaviour
             }
         } else {
             clicouAssoprador = false;
+            // forja apagada: o fole volta ao inicio para a proxima vez
+            timerAssoprador = 0;
+            btnAssoprador.interactable = true;
+            btnAssoprador.image.fillAmount = 1;
         }
     }
     
@@ -327,7 +331,7 @@ public class Forja : MonoBehaviour
 
     public void OnPointerUp() {
         if (timerSlider <= 0.3f && slider.value > 0.9f) {
-            if (GetComponent<Estrutura>().listaItens.Count == 0 && itemCombustivel == null) {
+            if (!GetComponent<Estrutura>().VerificaContemCombustivelInventarioEstrutura(out _) && itemCombustivel == null) {
                 GameController.gameController.EnviarMensagemEvento("Forja sem combustivel", Color.gray);
                 timerSlider = 0;
                 clicou = false;

@@ -148,6 +148,7 @@ public class GameController : MonoBehaviour
         //UI Dentro da Loja
         ConfigFalaNPC();
         ConfigCaraBravo();
+        ExibirMenuBotaoDireito();
         ExibirMensagemRegra();
         ExibirImagemMensagemRegra();
         ExibirMensagemRegraEstrutura();
@@ -223,7 +224,8 @@ public class GameController : MonoBehaviour
                 Inventario.inventario.abrirInventarioPlayer = false;
 
                 //retirar estrutura do inventario
-                Inventario.inventario.estrutura.abrirInventario = false;
+                if (Inventario.inventario.estrutura != null)
+                    Inventario.inventario.estrutura.abrirInventario = false;
             }
         }
     }
@@ -467,7 +469,7 @@ public class GameController : MonoBehaviour
 
         //aparecer msg na interface com o valor
         var mens = Instantiate(textMensagemEvento, CanvasUI) as GameObject;
-        mens.GetComponent<Text>().text = valor.ToString() + "+";
+        mens.GetComponent<Text>().text = valor > 0 ? valor + "+" : valor.ToString(); // compra mostra so o negativo
         mens.GetComponent<Text>().color = new Color(240f / 255f, 240 / 255f, 120 / 255f, 1);
     }
 
@@ -506,7 +508,7 @@ public class GameController : MonoBehaviour
         }
 
         //editar
-        textMensagemRegra.GetComponent<Text>().text = stringMensagemRegra;
+        textMensagemEvento.GetComponent<Text>().text = stringMensagemEvento;
     }
 
     //@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@ Mensagens de regra @@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@

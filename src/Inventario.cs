@@ -200,6 +200,8 @@ public class Inventario : MonoBehaviour
                 {
                     // encontrou o recurso na lista
                     listaItens[i].quantidade -= item.quantidade;
+                    if (listaItens[i].slotInventarioUI != null)
+                        listaItens[i].slotInventarioUI.textQtd.text = listaItens[i].quantidade.ToString(); // atualiza o numero na UI
 
                     if (listaItens[i].quantidade == 0) // caso tenho menos q a qtd necessaria, apaga o Item da lista e destroi o o Btn da UI inventario
                     {
@@ -249,6 +251,9 @@ public class Inventario : MonoBehaviour
             GameController.gameController.EnviarMensagemEvento($"{inventario.estrutura.name} não aceita recursos", Color.gray);
             return;
         }
+
+        if (!Item.GetComponent<Recurso>()) // so recursos vao para o inventario da estrutura
+            return;
 
         bool contabilizou = false;
         foreach (Item i in estrutura.listaItens)
@@ -313,6 +318,8 @@ public class Inventario : MonoBehaviour
         // destroi da lista da estrutura
         Destroy(itemRemover.gameObject);
         estrutura.listaItens.Remove(itemRemover);
+
+        UIMostraTarefas(); // atualizar UIMostraTarefa
 
     }
 
@@ -389,6 +396,8 @@ public class Inventario : MonoBehaviour
 
     private void CarregarTodosUIRecursosEstrutura()
     {
+        ApagarTodosUIContentEstrutura(); // slots que ficaram de quando fechou com Esc ou o botao
+
         for (int i = 0; i < estrutura.listaItens.Count; i++)
         {
             GameObject slot = Instantiate(GameController.gameController.slotInventarioUIPrefab, contentEstrutura);
@@ -430,7 +439,7 @@ public class Inventario : MonoBehaviour
         // toda tecla 'T' Player add recursos.
         // se tiver com o inventario da estrutura aberto e o die para Player.
 
-        if (estrutura != null)
+        if (estrutura != null && estrutura.abrirInventario)
         {
             if (Input.GetKeyDown(KeyCode.T))
             {
@@ -502,12 +511,11 @@ public class Inventario : MonoBehaviour
                             // percorrendo Lista de recursos disponiveis na estrutura
                             for (int j = 0; j < estrutura.listaItens.Count; j++)
                             {
-                                if (estrutura.listaItens[j].GetComponent<Recurso>().tipoRecurso == recursosUi[i].tipoRecurso)
+                                if (estrutura.listaItens[j].GetComponent<Recurso>() && estrutura.listaItens[j].GetComponent<Recurso>().tipoRecurso == recursosUi[i].tipoRecurso)
                                 {
                                     qtdContidaRecurso = estrutura.listaItens[j].quantidade;
-                                    contSucesso++;
-
-                                    qtdOk = true;
+                                    qtdOk = qtdContidaRecurso >= recursosUi[i].quantidade; // so fica pronto com a quantidade necessaria
+                                    if (qtdOk) contSucesso++;
                                     break;
                                 }
                             }

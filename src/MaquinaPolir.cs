@@ -18,7 +18,7 @@ public class MaquinaPolir : MonoBehaviour
     {
         if (ligar)
         {
-            boinaGiratoria.localEulerAngles += new Vector3(boinaGiratoria.localEulerAngles.x, speedRotate, boinaGiratoria.localEulerAngles.z);
+            boinaGiratoria.localEulerAngles += new Vector3(0, speedRotate, 0); // gira so no eixo Y
 
             timer += Time.deltaTime;
             if (timer >= timeToEnd)

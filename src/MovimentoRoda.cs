@@ -42,7 +42,7 @@ public class MovimentoRoda : MonoBehaviour
 
                 if (wheelColliders[i].motorTorque == 0)
                 {
-                    wheelColliders[i].motorTorque = -friccao;
+                    wheelColliders[i].brakeTorque = friccao; // sem acelerar, o atrito freia as rodas
                 }
 
 
@@ -56,7 +56,7 @@ public class MovimentoRoda : MonoBehaviour
 
 
                 }
-                else //retira o freio
+                else if (wheelColliders[i].motorTorque != 0) //retira o freio ao acelerar
                 {
                     wheelColliders[i].brakeTorque = 0;
                 }

@@ -259,7 +259,7 @@ public class Player : MonoBehaviour
 
                 npcController.item = null;
             }
-            else if (carryingObjects && npcController.item == null)
+            else if (carryingObjects && itemNaMao != null && npcController.item == null)
             {
                 //devolver item ao NPC
 
@@ -298,6 +298,7 @@ public class Player : MonoBehaviour
             return;
         }
 
+        itemFarmavel = null; // so fica o recurso que ainda esta no alcance
         foreach (var hitCollider in hitColliders)
         {
             if (hitCollider.CompareTag("NPC"))
@@ -440,7 +441,7 @@ public class Player : MonoBehaviour
             {
                 DescarregarCarga descarregarCarga = hit.collider.GetComponent<DescarregarCarga>();
 
-                if (descarregarCarga.item == null && carryingObjects)
+                if (descarregarCarga.item == null && carryingObjects && itemNaMao != null)
                 {
                     GameController.gameController.EnviarMensagemRegra("Colocar item aperte E");
 
@@ -598,6 +599,7 @@ public class Player : MonoBehaviour
                                         Destroy(Inventario.inventario.listaItens[i].slotInventarioUI.gameObject);
                                     }
                                     Inventario.inventario.listaItens.Remove(Inventario.inventario.listaItens[i]); // Remover da lista do inventário
+                                    break; // so a estrutura posicionada
                                 }
 
                             }

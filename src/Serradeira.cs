@@ -76,7 +76,7 @@ public class Serradeira : MonoBehaviour
 
         foreach (Item item in estrutura.listaItens)
         {
-            if (item.GetComponent<Recurso>().tipoRecurso == GameController.Recurso.Galho)
+            if (item.GetComponent<Recurso>() && item.GetComponent<Recurso>().tipoRecurso == GameController.Recurso.Galho)
             {
                 //remover galho
                 item.quantidade--;
@@ -109,7 +109,7 @@ public class Serradeira : MonoBehaviour
         if(estrutura.VerificaSeContemRecursoEstrutura(GameController.Recurso.Madeira, out indiceMadeira))
         {
             estrutura.listaItens[(int)indiceMadeira].quantidade ++;
-            if (Inventario.inventario.estrutura != null && Inventario.inventario.estrutura.abrirInventario && Inventario.inventario.estrutura.tipoEstrutura == GameController.Estrutura.Serradeira)
+            if (Inventario.inventario.estrutura == estrutura && estrutura.abrirInventario) // so com o inventario desta serradeira aberto
             {
                 estrutura.listaItens[(int)indiceMadeira].slotInventarioUI.textQtd.text = estrutura.listaItens[(int)indiceMadeira].quantidade.ToString();
             }
@@ -120,7 +120,7 @@ public class Serradeira : MonoBehaviour
 
             estrutura.listaItens.Add(nuItem.GetComponent<Item>());
 
-            if (Inventario.inventario.estrutura != null && Inventario.inventario.estrutura.abrirInventario && Inventario.inventario.estrutura.tipoEstrutura == GameController.Estrutura.Serradeira)
+            if (Inventario.inventario.estrutura == estrutura && estrutura.abrirInventario) // so com o inventario desta serradeira aberto
             {
                 GameObject nuItemUI = Instantiate(GameController.gameController.slotInventarioUIPrefab, Inventario.inventario.contentEstrutura);
                 nuItemUI.GetComponent<SlotInventarioUI>().item = nuItem.GetComponent<Item>();
