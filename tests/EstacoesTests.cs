@@ -18,6 +18,7 @@ public class EstacoesTests
 
     // da bancada ate a estacao 4 unidades a direita, de frente para ela
     static readonly string[] ProximaEstacao = { "walk 0 -1 15", "walk -1 0 60", "walk 0 1 15", "frames 30" };
+    static readonly string[] EstacaoAnterior = { "walk 0 -1 15", "walk 1 0 60", "walk 0 1 15", "frames 30" };
 
     static DescarregarCarga Mesa(Anfitriao jogo, string estacao) => jogo.Em<DescarregarCarga>("Estacoes/" + estacao);
 
@@ -56,8 +57,13 @@ public class EstacoesTests
         Assert.Contains("CobreRefinado: 2/2", tela);
         Assert.Equal(new[] { "Cobre refinado" }, bancada.listaItens.Select(i => i.itemName));
 
-        jogo.Rodar("hover Canvas/InventarioEstrutura/Content/0", "button Canvas/InventarioEstrutura/ParaPlayer", "frames 1");
+        // fechar com Esc e abrir de novo mostra o slot uma vez so
+        jogo.Rodar("key Escape", "key F", "frames 1");
+        Assert.Equal(1, jogo.Achar("Canvas/InventarioEstrutura/Content").transform.childCount);
+
+        tela = jogo.Rodar("hover Canvas/InventarioEstrutura/Content/0", "button Canvas/InventarioEstrutura/ParaPlayer", "frames 1");
         Assert.Empty(bancada.listaItens);
+        Assert.Contains("CobreRefinado: 0/2", tela); // a tarefa volta a pedir o cobre
         Assert.Equal(2, Inventario.inventario.listaItens.Single(i => i.itemName == "Cobre refinado").quantidade);
 
         // F, o botao de fechar e o Esc fecham
@@ -119,6 +125,19 @@ public class EstacoesTests
     }
 
     [Fact]
+    public void CobreAMenosNaBancadaNaoDeixaConsertar()
+    {
+        var jogo = Anfitriao.Iniciar();
+        jogo.Rodar(ItemNaBancada.Select(c => c.Replace("Quantidade 2", "Quantidade 1")).ToArray());
+
+        string tela = jogo.Rodar(Consertar.Take(8).ToArray());
+        Assert.Contains("CobreRefinado: 1/2", tela);
+        jogo.Rodar(Consertar.Skip(8).ToArray());
+        Assert.True(Mesa(jogo, "Bancada").item.isBroken);
+        Assert.Equal(0, Mesa(jogo, "Bancada").item.porcentagemReparo);
+    }
+
+    [Fact]
     public void PolidoraPoleOItemConsertado()
     {
         var jogo = Anfitriao.Iniciar();
@@ -166,17 +185,38 @@ public class EstacoesTests
     }
 
     [Fact]
+    public void RSoLigaAMaquinaDaEstacaoEmFrente()
+    {
+        var jogo = Anfitriao.Iniciar();
+        jogo.Rodar(ItemNaBancada.Concat(Consertar).Append("key E").Concat(ProximaEstacao).Append("key E").Concat(ProximaEstacao).ToArray());
+
+        // o item na polidora e o player diante da pintura
+        Assert.Empty(jogo.Erros("key R", "frames 1"));
+        Assert.False(Mesa(jogo, "Polidora").item.isPolished);
+
+        // o item na pintura e o player diante da polidora
+        jogo.Rodar(EstacaoAnterior.Append("key E").Concat(ProximaEstacao).Append("key E").Concat(EstacaoAnterior).ToArray());
+        Assert.Empty(jogo.Erros("key R", "frames 1"));
+        Assert.False(Mesa(jogo, "Pintura").item.isPainted);
+    }
+
+    [Fact]
     public void SerradeiraCortaUmGalhoEmUmaMadeiraPorCorte()
     {
         var jogo = Anfitriao.Iniciar();
-        jogo.Rodar("walk -1 0 240", "walk 0 1 100");
-        jogo.Rodar("key F", "frames 1", "hover Canvas/Inventario/Content/1", "key T", "key F", "frames 2");
+        jogo.Rodar("walk -1 0 240", "walk 0 1 100", "key F", "frames 1");
+        Assert.True(jogo.Achar("Canvas/BarraProgressoEstrutura").activeSelf); // as outras estruturas, fechadas, nao a apagam
+        jogo.Rodar("hover Canvas/Inventario/Content/1", "key T", "key F", "frames 2");
         var estrutura = jogo.Em<Estrutura>("Estacoes/Serradeira");
         Assert.Contains("Canvas/MensagemRegra: Aperte E para cortar material", jogo.Rodar("frames 1"));
 
         jogo.Rodar("key E", "frames 60");
         Assert.True(jogo.Em<Animator>("Estacoes/Serradeira/SlotPrefab/SerradeiraModelo/Serra/4").enabled); // lamina girando
         jogo.Rodar("frames 60");
+        Assert.Equal(new[] { ("Galho", 1), ("Madeira", 1) }, estrutura.listaItens.Select(i => (i.itemName, i.quantidade)));
+
+        // com o inventario da serradeira fechado, T no inventario do player nao passa a madeira
+        jogo.Rodar("key I", "hover Canvas/Inventario/Content/0", "key T", "frames 1", "key I");
         Assert.Equal(new[] { ("Galho", 1), ("Madeira", 1) }, estrutura.listaItens.Select(i => (i.itemName, i.quantidade)));
 
         jogo.Rodar("key E", "frames 130");
@@ -189,7 +229,7 @@ public class EstacoesTests
         var jogo = Anfitriao.Iniciar();
         jogo.Rodar("walk -1 0 180", "walk 0 -1 150", "key E", "frames 1", "button Canvas/Loja/Content/4/Comprar",
             "button Canvas/Loja/Content/3/Comprar", "type Canvas/Loja/Content/0/Quantidade 2", "button Canvas/Loja/Content/0/Comprar",
-            "key Escape", "walk -1 0 120", "walk 0 1 250", "key F", "frames 1");
+            "button Canvas/Loja/Content/7/Comprar", "key Escape", "walk -1 0 120", "walk 0 1 250", "key F", "frames 1");
         var forja = jogo.Em<Forja>("Estacoes/Forja");
         var estrutura = forja.GetComponent<Estrutura>();
         const string faisca = "Canvas/InterfaceForja/Faisca";
@@ -198,8 +238,18 @@ public class EstacoesTests
         Assert.Contains("Forja sem combustivel", tela);
         Assert.False(forja.acendeuForja);
 
-        // madeira, cobre e metal para a forja; com a faisca de volta ao inicio, uma passada rapida acende
-        foreach (int i in new[] { 0, 1, 1 }) jogo.Rodar($"hover Canvas/Inventario/Content/{i}", "key T", "frames 1");
+        // so recursos entram: a bancada comprada fica com o player
+        jogo.Rodar("hover Canvas/Inventario/Content/4", "key T", "frames 1");
+        Assert.Empty(estrutura.listaItens);
+        Assert.Equal(5, jogo.Achar("Canvas/Inventario/Content").transform.childCount);
+
+        // so com o cobre a forja nao acende
+        jogo.Rodar("hover Canvas/Inventario/Content/2", "key T", "frames 20", $"pointer down {faisca}", $"slide {faisca} 1", $"pointer up {faisca}", "frames 65");
+        Assert.False(forja.acendeuForja);
+        Assert.False(forja.audioFogoAcessoLoop.isPlaying);
+
+        // madeira e metal para a forja; com a faisca de volta ao inicio, uma passada rapida acende
+        foreach (int i in new[] { 0, 1 }) jogo.Rodar($"hover Canvas/Inventario/Content/{i}", "key T", "frames 1");
         jogo.Rodar("frames 20", $"pointer down {faisca}", $"slide {faisca} 1", $"pointer up {faisca}", "frames 65");
         Assert.True(forja.acendeuForja);
         Assert.Equal(3, forja.temperaturaAtual);
@@ -216,6 +266,13 @@ public class EstacoesTests
         jogo.Rodar("frames 440");
         Assert.Contains(estrutura.listaItens, i => i.itemName == "Metal refinado");
         Assert.DoesNotContain(estrutura.listaItens, i => i.itemName == "Metal bruto");
+
+        // a madeira acaba e a forja apaga com o fole recarregando: o fole volta a funcionar
+        for (int i = 0; i < 2000 && (forja.itemCombustivel || estrutura.listaItens.Any(m => m.itemName == "Madeira")); i++) jogo.Rodar("frames 1");
+        for (int i = 0; i < 60 && forja.timerTemp < 0.9f; i++) jogo.Rodar("frames 1");
+        jogo.Rodar("button Canvas/InterfaceForja/Fole", "frames 30");
+        Assert.False(forja.acendeuForja);
+        Assert.True(forja.btnAssoprador.interactable);
 
         jogo.Rodar("key F", "walk 0 -1 60");
         Assert.Equal(0, forja.audioFogoAcessoLoop.volume);

@@ -159,7 +159,7 @@ public class JogoTests
     public void EscFechaOInventarioESemNadaAbertoSaiDoJogo()
     {
         var jogo = Anfitriao.Iniciar();
-        jogo.Rodar("key I", "key Escape", "frames 1");
+        Assert.Empty(jogo.Erros("key I", "key Escape", "frames 1")); // sem estrutura em frente
         Assert.False(Inventario.inventario.UIInventario.activeSelf);
         Assert.False(jogo.Terminou);
 

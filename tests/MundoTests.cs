@@ -19,6 +19,10 @@ public class MundoTests
         string tela = jogo.Rodar("walk 1 0 150", "walk 0 1 120");
         Assert.Contains("Canvas/MensagemImagem/Acao: Click farmar Madeira bruta", tela);
 
+        // longe da arvore o clique nao farma
+        jogo.Rodar("walk 0 -1 120", "click 0", "frames 20", "walk 0 1 120");
+        Assert.Equal(0, arvore.condicaoFarme);
+
         jogo.Rodar("click 0", "frames 20"); // o golpe acerta aos 0,3 s
         Assert.Equal("MachadoModelo(Clone)", jogo.Achar("Player/Modelo/MaoDireita/1").name);
         Assert.Equal(0.25f, jogo.Em<Image>("Canvas/BarraProgresso/Preenchimento").fillAmount);
@@ -85,6 +89,8 @@ public class MundoTests
         Assert.Same(carro.assentoPlayer, player.parent);
         Assert.Equal(0.7f, player.localScale.x, 3);
         Assert.True(carro.somMotorParado.isPlaying);
+        jogo.Rodar("frames 30");
+        Assert.Equal(Vector3.zero, corpo.velocity); // sem acelerar, o atrito nao leva o carro para tras
 
         // para a frente ate o limite de velocidade, passando pelo cone
         jogo.Rodar("walk 0 1 120");

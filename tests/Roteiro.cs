@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 
 // Roda comandos do exemplo, como um jogador os digitaria, e devolve a ultima tela.
@@ -8,6 +10,17 @@ static class Roteiro
         string tela = "";
         foreach (var c in comandos) tela = jogo.Executar(c);
         return tela;
+    }
+
+    // Roda os comandos e devolve as excecoes que os scripts lancaram (o motor as escreve no erro padrao).
+    public static string Erros(this Anfitriao jogo, params string[] comandos)
+    {
+        var erros = new StringWriter();
+        var antes = Console.Error;
+        Console.SetError(erros);
+        try { jogo.Rodar(comandos); }
+        finally { Console.SetError(antes); }
+        return erros.ToString();
     }
 
     public static T Em<T>(this Anfitriao jogo, string caminho) => jogo.Achar(caminho).GetComponent<T>();
