@@ -89,7 +89,7 @@ public class BtnItemLoja : MonoBehaviour
             quantidade = 1000;
             inputField.text = quantidade.ToString();
         }
-        else if (valor < 1) // zero tambem volta para 1
+        else if (valor < 1) // zero also resets to 1
         {
             quantidade = 1;
             inputField.text = quantidade.ToString();
