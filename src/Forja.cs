@@ -95,7 +95,7 @@ public class Forja : MonoBehaviour
                     //Atualiza a imagem na progress bar de refinamento
                     imagemItemARefinar.sprite = GetComponent<Estrutura>().listaItens[quantidadeCobreBruto.Value].sprite;
                     //Atualizando a progress bar que mostra o processo de ferramento do metal
-                    imageRefinamentoFillItem.fillAmount = (float)timerRefinar / tempo_p_Refinar;
+                    imageRefinamentoFillItem.fillAmount = timerRefinar / tempo_p_Refinar;
                     //Adiciona a imagem do item refinando na tela
                     imagemItemARefinar.color = new Color(1, 1, 1, 1);
                     //Liga progress bar de refiammento
@@ -123,7 +123,7 @@ public class Forja : MonoBehaviour
                     //Atualiza a imagem na progress bar de refinamento
                     imagemItemARefinar.sprite = GetComponent<Estrutura>().listaItens[quantidadeFerroBruto.Value].sprite;
                     //Atualizando a progress bar que mostra o processo de ferramento do metal
-                    imageRefinamentoFillItem.fillAmount = (float)timerRefinar / tempo_p_Refinar;
+                    imageRefinamentoFillItem.fillAmount = timerRefinar / tempo_p_Refinar;
                     //Adiciona a imagem do item refinando na tela
                     imagemItemARefinar.color = new Color(1, 1, 1, 1);
                     //Liga progress bar de refiammento
@@ -286,7 +286,7 @@ public class Forja : MonoBehaviour
         }
 
         textQtdTemperatura.text = temperaturaAtual.ToString() + "º";
-        imagemFillTemperatura.fillAmount = (float)temperaturaAtual / (float)limiteTemperaturaForja;
+        imagemFillTemperatura.fillAmount = (float)temperaturaAtual / limiteTemperaturaForja;
     }
 
     #region Callback de botoes

@@ -353,7 +353,7 @@ public class GameController : MonoBehaviour
         }
 
         //instanciar
-        GameObject cliente = Instantiate(clienteModel) as GameObject;
+        GameObject cliente = Instantiate(clienteModel);
 
 
         //setar rota na variavel da classe
@@ -371,7 +371,7 @@ public class GameController : MonoBehaviour
         if (player == null)
         {
             //instaciar o objeto nas mão
-            var copyItemMao = Instantiate(item.gameObject, nPCController.slotItemMao) as GameObject;
+            var copyItemMao = Instantiate(item.gameObject, nPCController.slotItemMao);
             copyItemMao.name = item.itemName;
 
             //supor que o item nao tem nada
@@ -468,7 +468,7 @@ public class GameController : MonoBehaviour
         textCarteiraPlayer.text = "Grana: " + CarteiraPlayer;
 
         //aparecer msg na interface com o valor
-        var mens = Instantiate(textMensagemEvento, CanvasUI) as GameObject;
+        var mens = Instantiate(textMensagemEvento, CanvasUI);
         mens.GetComponent<Text>().text = valor > 0 ? valor + "+" : valor.ToString(); // compra mostra so o negativo
         mens.GetComponent<Text>().color = new Color(240f / 255f, 240 / 255f, 120 / 255f, 1);
     }
@@ -485,7 +485,7 @@ public class GameController : MonoBehaviour
             timerUpdatingMensagemEvento = 0;
 
             //instanciar novo texto
-            var msgEv = Instantiate(textMensagemEvento, CanvasUI) as GameObject;
+            var msgEv = Instantiate(textMensagemEvento, CanvasUI);
             //editar
             msgEv.GetComponent<Text>().text = mensagemEvento;
             msgEv.GetComponent<Text>().color = corTexto;
