@@ -248,7 +248,7 @@ public class Forja : MonoBehaviour
                 if((itemCombustivel.GetComponent<Recurso>().tipoRecurso == GameController.Recurso.Madeira
                     || itemCombustivel.GetComponent<Recurso>().tipoRecurso == GameController.Recurso.Nenhum) 
                     && temperaturaAtual < limiteTemperaturaForja) {
-                    temperaturaAtual = temperaturaAtual+= capacidadeAquecimentoCombustivel;
+                    temperaturaAtual += capacidadeAquecimentoCombustivel;
                     if (temperaturaAtual > limiteTemperaturaForja) {
                         temperaturaAtual = limiteTemperaturaForja;
                     }

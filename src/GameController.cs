@@ -687,7 +687,7 @@ public class GameController : MonoBehaviour
             var btnLoja = Instantiate(btnItemLojaPrefab, contentLojaTiozao);
 
             //instanciar o item no slotItem do btn
-            var copyItem = Instantiate(listaItensCompra[i], btnLoja.GetComponent<BtnItemLoja>().slotItem);
+            Instantiate(listaItensCompra[i], btnLoja.GetComponent<BtnItemLoja>().slotItem);
         }
 
         CalcularHeightContentLojaTiozao();

@@ -306,9 +306,7 @@ public class Inventario : MonoBehaviour
     {
         AdicionarItemInventarioPlayer(item, item.quantidade);
 
-        Item itemInstanciado = item;
-
-        Item itemRemover = estrutura.listaItens.Find((Item a) => { return a.itemName == itemInstanciado.itemName; });
+        Item itemRemover = estrutura.listaItens.Find((Item a) => { return a.itemName == item.itemName; });
 
         if (itemRemover.slotInventarioUI != null) // se ta aberto o inventario da estrutura, matar btnUI
         {

@@ -151,7 +151,7 @@ public class Player : MonoBehaviour
                 if (transfMaoDireita.childCount == 1)
                 {
                     animator.SetTrigger("hit machado/marreta");
-                    GameObject nuItemMao = Instantiate(GameController.gameController.GOItemMarreta.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
+                    Instantiate(GameController.gameController.GOItemMarreta.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
                 }
             }  
         }
@@ -171,7 +171,7 @@ public class Player : MonoBehaviour
                 // verficar se tem item mao
                 if (transfMaoDireita.childCount == 1)
                 {
-                    GameObject nuItemMao = Instantiate(GameController.gameController.GOItemMachado.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
+                    Instantiate(GameController.gameController.GOItemMachado.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
                 }
             }
 
@@ -184,28 +184,28 @@ public class Player : MonoBehaviour
                     animator.SetTrigger("hit machado/marreta");
                     if (transfMaoDireita.childCount == 1)
                     {
-                        GameObject nuItemMao = Instantiate(GameController.gameController.GOItemPicareta.GetComponent<Item>().prefab3dNormal, transfMaoDireita); ;
+                        Instantiate(GameController.gameController.GOItemPicareta.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
                     }
                     break;
                 case GameController.Recurso.CobreBruto:
                     animator.SetTrigger("hit machado/marreta");
                     if (transfMaoDireita.childCount == 1)
                     {
-                        GameObject nuItemMao = Instantiate(GameController.gameController.GOItemPicareta.GetComponent<Item>().prefab3dNormal, transfMaoDireita); ;
+                        Instantiate(GameController.gameController.GOItemPicareta.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
                     }
                     break;
                 case GameController.Recurso.Pedra:
                     animator.SetTrigger("hit machado/marreta");
                     if (transfMaoDireita.childCount == 1)
                     {
-                        GameObject nuItemMao = Instantiate(GameController.gameController.GOItemPicareta.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
+                        Instantiate(GameController.gameController.GOItemPicareta.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
                     }
                     break;
                 case GameController.Recurso.PedrasGrandes:
                     animator.SetTrigger("hit machado/marreta");
                     if (transfMaoDireita.childCount == 1)
                     {
-                        GameObject nuItemMao = Instantiate(GameController.gameController.GOItemPicareta.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
+                        Instantiate(GameController.gameController.GOItemPicareta.GetComponent<Item>().prefab3dNormal, transfMaoDireita);
                     }
                     break;
 
