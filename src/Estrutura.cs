@@ -232,17 +232,17 @@ public class Estrutura : MonoBehaviour
         item.quantidade = qtd;
         int n = ContabilizaOuCriaNovoItemInventarioestrutura(item, out string stringAcao);
 
-        Item item2 = listaItens[n];
+        Item itemAux = listaItens[n];
 
         if (this.abrirInventario == true)
         {
             if (stringAcao == "Contabilizou")
             {
-                item2.slotInventarioUI.textQtd.text = item2.quantidade.ToString(); // atualizar o numero na UI
+                itemAux.slotInventarioUI.textQtd.text = itemAux.quantidade.ToString(); // atualizar o numero na UI
             }
             else
             {
-                this.InstanciarbtnUIInventarioEstrutura(item2); // criando novo slot UI
+                this.InstanciarbtnUIInventarioEstrutura(itemAux); // criando novo slot UI
             }
         }
     }

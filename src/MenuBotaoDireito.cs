@@ -17,9 +17,9 @@ public class MenuBotaoDireito : MonoBehaviour
     {
         //cria estrutura no modo preview/pre visulizaçao para o player posicionar.
         //clica e coloca no chão, ou clica novamente como confirmaçao.
-        GameObject gameObject1 = Instantiate(Inventario.inventario.slotInventarioUISelet.item.gameObject, Player.player.moverEstrutura);
+        GameObject nuEstrutura = Instantiate(Inventario.inventario.slotInventarioUISelet.item.gameObject, Player.player.moverEstrutura);
 
-        Estrutura estrutura = gameObject1.GetComponent<Estrutura>();
+        Estrutura estrutura = nuEstrutura.GetComponent<Estrutura>();
         estrutura.gameObject.transform.localPosition = new Vector3(0, -0.6f, 0.25f);
         estrutura.movendoEstrutura = true;
         estrutura.instalarEstrutura = true;
