@@ -280,7 +280,7 @@ public static partial class Oficina
         }
         // as tres ferramentas, uma por slot: marreta, machado e picareta
         var ferramentas = new[] { gc.GOItemMarreta, gc.GOItemMachado, gc.GOItemPicareta };
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < ferramentas.Length; i++)
             UnityEngine.Object.Instantiate(ferramentas[i], hotbar.GetChild(i).GetComponent<HotbarUI>().transfSlotItem).name = ferramentas[i].name;
     }
 
